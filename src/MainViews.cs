@@ -80,7 +80,7 @@ public class MainViews : MonoBehaviour
 
 
 
-    public void RefreshReadyList(AddItem item)
+    public void RefreshReadyList(AddItem item = null)
     {
         if (readyList.Count == 0)
         {

@@ -58,6 +58,7 @@ public class UpExpViews : MonoBehaviour
         diamondEffect.transform.localScale = new Vector3(1f, 1f, 1f);
         diamondEffect.transform.localPosition = new Vector3(0f, 45f, 0f);
         ControlsBase<UserBaseControls>.Instance.addDiamond(1);
+        base.gameObject.SetActive(false);
         DOTween.Sequence().AppendInterval(1f).AppendCallback(delegate ()
         {
             MainViews.Instance.RefreshView();

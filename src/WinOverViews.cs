@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Home and replay currently do the same thing: hide this popup and clear the completion flag.
+/// Both hide this popup and clear the completion flag; Home then goes home, Replay starts a new game.
 /// </summary>
 public class WinOverViews : MonoBehaviour
 {
@@ -17,11 +17,13 @@ public class WinOverViews : MonoBehaviour
     {
         base.gameObject.SetActive(false);
         ControlsBase<UserBaseControls>.Instance.setHasComplect(false);
+        MainViews.Instance.BackHome();
     }
 
     public void ClickRePlay()
     {
         base.gameObject.SetActive(false);
         ControlsBase<UserBaseControls>.Instance.setHasComplect(false);
+        MainViews.Instance.RePlay();
     }
 }
