@@ -10,6 +10,8 @@ public static class Program
 {
     public const string Help = "commands: click NAME | toggle NAME | tap ROW COL | drag ROW COL | wait SECONDS | show | quit";
 
+    const string NumSprite = "Texture/Game/Num/ocpviocn_";
+
     public static void Main(string[] args)
     {
         Scenes.Register();
@@ -136,6 +138,10 @@ public static class Program
             if (o.GetComponent<Text>() is Text text && text.text != string.Empty && o.transform.parent.name != "Effects")
             {
                 lines.Add("  " + path + ": " + text.text);
+            }
+            if (o.GetComponent<Image>() is Image image && image.sprite != null && image.sprite.name.StartsWith(NumSprite) && o.GetComponent<Item>() == null && o.GetComponent<AddItem>() == null)
+            {
+                lines.Add("  " + path + ": [" + image.sprite.name.Substring(NumSprite.Length) + "]");
             }
             if (o.GetComponent<Toggle>() is Toggle toggle)
             {
