@@ -243,6 +243,7 @@ public class ChallengeViews : MonoBehaviour
 	public void BackBtn(){
 		gameObject.SetActive (false);
 		HomeGameViews.SetActive (true);
+		HomeGameViews.GetComponent<HomeViews> ().RefreshData ();
 	}
 
 	public void ChageTask(){
