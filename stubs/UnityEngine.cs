@@ -188,8 +188,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Coroutine coroutine = new Coroutine { owner = this };
-            coroutine.stack.Push(routine);
+            Coroutine coroutine = new Coroutine { owner = this, routine = routine };
             EngineHost.coroutines.Add(coroutine);
             coroutine.Step();
             return coroutine;
@@ -377,7 +376,7 @@ namespace UnityEngine
     public class Coroutine
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal float resumeAt;
         internal Coroutine waitFor;
         internal bool done;
@@ -397,34 +396,26 @@ namespace UnityEngine
                     return;
                 }
                 waitFor = null;
-                IEnumerator top = stack.Peek();
-                bool more;
                 try
                 {
-                    more = top.MoveNext();
+                    done = !routine.MoveNext();
                 }
                 catch (Exception e)
                 {
                     EngineHost.Report(e);
                     done = true;
+                }
+                if (done)
+                {
                     return;
                 }
-                if (!more)
-                {
-                    stack.Pop();
-                    done = stack.Count == 0;
-                    continue;
-                }
-                switch (top.Current)
+                switch (routine.Current)
                 {
                     case WaitForSeconds wait:
                         resumeAt = EngineHost.time + wait.seconds;
                         return;
                     case Coroutine other:
                         waitFor = other;
-                        continue;
-                    case IEnumerator nested:
-                        stack.Push(nested);
                         continue;
                     default:
                         resumeAt = EngineHost.time + EngineHost.deltaTime / 2;
