@@ -460,12 +460,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => Set("f" + key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set("s" + key, value);
 
-        public static void DeleteAll()
-        {
-            values.Clear();
-            Write();
-        }
-
         private static void Set(string key, string value)
         {
             values[key] = value;

@@ -65,6 +65,10 @@ public abstract class GameTest : IDisposable
         return Program.Run(command);
     }
 
+    protected static string TextOf(string path) => Program.Find<UnityEngine.UI.Text>(path).text;
+
+    protected static List<int> Queue() => Main.readyList.Select(a => a.num).ToList();
+
     protected static void Click(string name)
     {
         Assert.StartsWith("pressed", Do("click " + name));

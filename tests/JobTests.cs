@@ -9,10 +9,6 @@ using Xunit;
 /// </summary>
 public class JobTests : GameTest
 {
-    static string TextOf(string path) => Program.Find<Text>(path).text;
-
-    static List<int> Queue() => Main.readyList.Select(a => a.num).ToList();
-
     [Fact]
     public void LoadingLoadsTheSavedDataAndOpensMainGameAfter3Seconds()
     {

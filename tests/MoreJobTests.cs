@@ -10,8 +10,6 @@ using Xunit;
 /// </summary>
 public class MoreJobTests : GameTest
 {
-    static string TextOf(string path) => Program.Find<Text>(path).text;
-
     static bool Interactable(string button) => Program.Find<Button>(button).interactable;
 
     [Fact]
@@ -65,7 +63,7 @@ public class MoreJobTests : GameTest
         Assert.Equal(3, twos.Count);
         Assert.All(twos, t => Assert.False(t.gameObject.activeSelf));
         Assert.Equal(0, User.getPropState());
-        Assert.Equal(new List<int> { 1, 2 }, Main.readyList.Select(a => a.num));
+        Assert.Equal(new List<int> { 1, 2 }, Queue());
     }
 
     [Fact]
@@ -286,7 +284,7 @@ public class MoreJobTests : GameTest
         Do("tap 0 2");
         Wait(4);
         int[,] board = Nums();
-        List<int> queue = Main.readyList.Select(a => a.num).ToList();
+        List<int> queue = Queue();
         (int, int, int, int) records = (Model.score, Model.hightscore, Model.hightnum, Model.experience);
 
         EngineHost.Reset();
@@ -298,7 +296,7 @@ public class MoreJobTests : GameTest
         Assert.Equal((Model.score, Model.hightscore, Model.hightnum, Model.experience), records);
         Click("play");
         Assert.Equal(board, Nums());
-        Assert.Equal(queue, Main.readyList.Select(a => a.num));
+        Assert.Equal(queue, Queue());
         Click("pause");
         Click("pauseHome");
         Click("challenge");
