@@ -102,20 +102,19 @@ public class GameController : MonoBehaviour
 			//纵向个数
 			for (int j = 0; j < tableColumn; j++)
 			{
+				// An empty cell gets its tile first, so its number is picked from its neighbours too.
+				if (allItems[i, j] == null)
+				{
+					BugFix(i, j, 0);
+				}
 				int random = RandomNum(allItems[i, j]);
-				if (allItems[i, j] != null)
-				{
-					allItems[i, j].SetNumSprite(random);
-				}
-				else
-				{
-					BugFix(i, j, random);
-
-				}
+				allItems[i, j].SetNumSprite(random);
 			}
 		}
 		UserBaseControls.Instance.setCurrentHighNum(1);
 		UserBaseControls.Instance.InitCurrentHighNum();
+		// A merge cut short when the board was hidden never releases input; the new layout does.
+		isOperation = false;
 		if (UserBaseControls.Instance.getPlayModel() == 1)
 			Util.Singleton<SaveDataControls>.Instance.SavaGameInfo();
 		else

@@ -42,7 +42,8 @@ public class Item : MonoBehaviour
     public void CheckAroundBoom(bool isclick = false)
     {
         // Taps are ignored while readyList is empty or another operation is running. The flag is
-        // set here, and in this method it is cleared only on the challenge-win returns.
+        // set here, and in this method it is cleared on the challenge-win returns and when a tool's
+        // ad is not watched.
         if (isclick)
         {
             if (MainViews.Instance.readyList.Count <= 0)
@@ -60,8 +61,7 @@ public class Item : MonoBehaviour
         controller = GameController.instance;
 
         // Prop state 1 runs the hammer and 2 runs the rainbow. Each runs only in the rewarded-ad
-        // success callback; the other callbacks are empty, so the prop state stays set and the tap
-        // does nothing else.
+        // success callback; on a failed ad the prop state stays set and the board takes taps again.
         if (ControlsBase<UserBaseControls>.Instance.getPropState() == 1)
         {
             ControlsBase<AdControl>.Instance.ShowRwAd("1",
@@ -82,6 +82,7 @@ public class Item : MonoBehaviour
                     ControlsBase<AndroidControl>.Instance.CallAndroidUseToolsFunc("UseTools", "激励-锤子");
                 },
                 () => {
+                    GameController.instance.isOperation = false;
                 },
                 () => {
                 });
@@ -115,6 +116,7 @@ public class Item : MonoBehaviour
                     ControlsBase<AndroidControl>.Instance.CallAndroidUseToolsFunc("UseTools", "激励-彩虹");
                 },
                 () => {
+                    GameController.instance.isOperation = false;
                 },
                 () => {
                 });

@@ -504,8 +504,8 @@ public class MainViews : MonoBehaviour
         GameObject hammerAnimation = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/hammerAnimation"));
         hammerAnimation.transform.SetParent(effectTransform);
         hammerAnimation.transform.localScale = new Vector3(1, 1, 1);
-        // The hammer is placed 380 units above the target cell, then both effects are hidden after
-        // 0.3 and 0.8 seconds. They are deactivated, not destroyed.
+        // The hammer is placed 380 units above the target cell, then both effects are destroyed
+        // after 0.3 and 0.8 seconds.
         hammerAnimation.transform.DOLocalMove(GameController.instance.allPos[x, y]+new Vector3(0,380,0),0f,false);        
         hammerAnimation.GetComponent<UGUISpriteAnimation>().IsPlaying = true;
         GameObject hummerbgAnimation = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/hummerbgAnimation"));
@@ -513,11 +513,11 @@ public class MainViews : MonoBehaviour
         hummerbgAnimation.transform.localScale = new Vector3(1, 1, 1);
         DOTween.Sequence().AppendInterval(0.3f).AppendCallback(() =>
         {
-            hummerbgAnimation.SetActive(false);
+            Destroy(hummerbgAnimation);
         });
         DOTween.Sequence().AppendInterval(0.8f).AppendCallback(() =>
         {
-            hammerAnimation.SetActive(false);
+            Destroy(hammerAnimation);
         });
     }
 

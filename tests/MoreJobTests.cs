@@ -48,6 +48,11 @@ public class MoreJobTests : GameTest
         Click("hammer");
         Assert.True(Shown("ToolPanel"));
         Item smashed = Tiles[1, 1];
+        // An ad not watched leaves the hammer chosen and the board free for another try.
+        AndroidJavaObject.Answer = false;
+        Do("tap 1 1");
+        Assert.True(smashed.gameObject.activeSelf);
+        AndroidJavaObject.Answer = true;
         Do("tap 1 1");
         Assert.False(Shown("ToolPanel"));
         Assert.False(Interactable("rainbow"));
@@ -187,6 +192,18 @@ public class MoreJobTests : GameTest
         Assert.True(Shown("Challenge"));
         Assert.False(Shown("ChallengeFail"));
         Assert.Equal(new List<int> { 0, 0, 0 }, Model.dayTaskCompleteInfo);
+
+        // A target on the last move loses too; its cell is still empty when the next challenge starts.
+        Click("task1/startBtn");
+        Wait(1);
+        Model.challengeMoves = 1;
+        TapToTarget();
+        Click("failBack");
+        Click("task1/startBtn");
+        Assert.True(Shown("Game"));
+        Assert.All(Tiles.Cast<Item>(), t => Assert.True(t.gameObject.activeSelf));
+        Do("tap 0 0");
+        Assert.Equal("24steps", TextOf("moves"));
     }
 
     [Fact]
