@@ -628,7 +628,7 @@ public class GameController : MonoBehaviour
 			{
 				if (allItems[i, j] == null)
 				{
-					GameObject obj = Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/Item"));
+					GameObject obj = Instantiate(Resources.Load<GameObject>("Prefabs/Item"));
 					obj.transform.parent = transform;
 					obj.transform.localScale = new Vector3(1f, 1f, 1f);
 					obj.transform.localPosition = allPos[tableRow - 1, j];
@@ -761,7 +761,7 @@ public class GameController : MonoBehaviour
 		//从下往上掉落实现
 		allItems[mItem.itemRow, mItem.itemColumn] = null;
 		mItem.gameObject.SetActive(false);
-		GameObject starAnimation = Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/blast"));
+		GameObject starAnimation = Instantiate(Resources.Load<GameObject>("Prefabs/blast"));
 		starAnimation.transform.SetParent(MainViews.Instance.effectTransform);
 		starAnimation.transform.localPosition = allPos[mItem.itemRow, mItem.itemColumn];
 		starAnimation.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
@@ -786,7 +786,7 @@ public class GameController : MonoBehaviour
 			allItems[mItem.itemRow, mItem.itemColumn] = null;
 			mItem.gameObject.SetActive(false);
 
-			GameObject starAnimation = Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/blast"));
+			GameObject starAnimation = Instantiate(Resources.Load<GameObject>("Prefabs/blast"));
 			starAnimation.transform.SetParent(MainViews.Instance.effectTransform);
 			starAnimation.transform.localPosition = allPos[mItem.itemRow, mItem.itemColumn];
 			starAnimation.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);

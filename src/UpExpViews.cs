@@ -1,4 +1,3 @@
-using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,15 +28,15 @@ public class UpExpViews : MonoBehaviour
         ControlsBase<AdControl>.Instance.ShowRwAd("1", delegate
         {
             MainViews.Instance.StopPropTip(false);
-            GameObject diamondEffect = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/diamondAnimation"));
+            GameObject diamondEffect = Instantiate(Resources.Load<GameObject>("Prefabs/diamondAnimation"));
             diamondEffect.transform.SetParent(MainViews.Instance.effectTransform);
             diamondEffect.transform.localScale = new Vector3(1f, 1f, 1f);
             diamondEffect.transform.localPosition = new Vector3(0f, 45f, 0f);
             ControlsBase<UserBaseControls>.Instance.addDiamond(2);
-            base.gameObject.SetActive(false);
+            gameObject.SetActive(false);
             // Refreshing the main view one second later lets the diamond animation play before the
             // displayed count changes.
-            DOTween.Sequence().AppendInterval(1f).AppendCallback(delegate ()
+            DOTween.Sequence().AppendInterval(1f).AppendCallback(delegate
             {
                 MainViews.Instance.RefreshView();
             });
@@ -53,13 +52,13 @@ public class UpExpViews : MonoBehaviour
     public void Close()
     {
         MainViews.Instance.StopPropTip(false);
-        GameObject diamondEffect = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>("Prefabs/diamondAnimation"));
+        GameObject diamondEffect = Instantiate(Resources.Load<GameObject>("Prefabs/diamondAnimation"));
         diamondEffect.transform.SetParent(MainViews.Instance.effectTransform);
         diamondEffect.transform.localScale = new Vector3(1f, 1f, 1f);
         diamondEffect.transform.localPosition = new Vector3(0f, 45f, 0f);
         ControlsBase<UserBaseControls>.Instance.addDiamond(1);
-        base.gameObject.SetActive(false);
-        DOTween.Sequence().AppendInterval(1f).AppendCallback(delegate ()
+        gameObject.SetActive(false);
+        DOTween.Sequence().AppendInterval(1f).AppendCallback(delegate
         {
             MainViews.Instance.RefreshView();
         });

@@ -15,14 +15,14 @@ public class WinOverViews : MonoBehaviour
 
     public void ClickHome()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         ControlsBase<UserBaseControls>.Instance.setHasComplect(false);
         MainViews.Instance.BackHome();
     }
 
     public void ClickRePlay()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         ControlsBase<UserBaseControls>.Instance.setHasComplect(false);
         MainViews.Instance.RePlay();
     }
