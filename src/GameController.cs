@@ -290,8 +290,6 @@ public class GameController : MonoBehaviour
 
 	public void FillBoomList(Item current)
 	{
-		int countRow = 0;
-		int countColumn = 0;
 		// Only connected groups of three or more tiles are merged.
 		if (sameItemsList.Count >= 3)
 			boomList.AddRange(sameItemsList);
@@ -352,12 +350,6 @@ public class GameController : MonoBehaviour
 			tempBoomList.Remove(mergeItem);
 		}
 
-		string tempStr = string.Empty;
-		foreach (Item tempItme in tempBoomList)
-		{
-			tempStr += tempItme.itemRow + ":" + tempItme.itemColumn + "-";
-		}
-
 		isfirstboom = true;
 		// 清空临时处理集合
 		mergeItemList.Clear();
@@ -378,13 +370,12 @@ public class GameController : MonoBehaviour
 		foreach (Item spItem in tempBoomList)
 		{
 			spItem.hasCheck = true;
-			Item item = spItem;
 			breakFunction = false;
 			hasAdd = false;
 			List<Item> spRecordList = new List<Item>();
 			// Each tile gets its step count along a path to the leader, and the longest path sets
 			// movestep, so tiles that are nearer wait longer and all of them arrive together.
-			int count = MergeAnimation(item, 0, spRecordList);
+			int count = MergeAnimation(spItem, 0, spRecordList);
 			MergeCountList.Add(count);
 			// Example: with counts 1 and 3, movestep is 3, and the first tile is delayed by 2
 			// steps of movetime.
@@ -468,14 +459,11 @@ public class GameController : MonoBehaviour
 	// 非leader成员的方法
 	public void MergeAnimation(Item item)
 	{
-		int mergeRow = mergeItem.itemRow;
-		int mergeColumn = mergeItem.itemColumn;
-		Item mItem = item;
 		Sequence hideSequence = DOTween.Sequence();
 		hideSequence.AppendInterval(0.2f).AppendCallback(() =>
 		{
-			allItems[mItem.itemRow, mItem.itemColumn] = null;
-			mItem.gameObject.SetActive(false);
+			allItems[item.itemRow, item.itemColumn] = null;
+			item.gameObject.SetActive(false);
 		});
 	}
 

@@ -293,17 +293,16 @@ public class Item : MonoBehaviour
         star.transform.localScale = new Vector3(1, 1, 1);
         star.transform.localPosition = new Vector3(0, 0, 0);
         int i = 0;
-        foreach (Transform stars in star.transform)
+        foreach (Transform child in star.transform)
         {
-            Transform chill = stars;
-            chill.DOScale(new Vector3(0, 0, 0), 0);
-            chill.DOScale(new Vector3(1, 1, 1), 0.3f).OnComplete(() =>
+            child.DOScale(new Vector3(0, 0, 0), 0);
+            child.DOScale(new Vector3(1, 1, 1), 0.3f).OnComplete(() =>
             {
                 // Target point in the star's local space. For example, row 0 and column 0 give
                 // (610, -220); row 2 and column 4 give (50, -500).
-                chill.DOLocalMove(new Vector3(50 + 140 * (4 - itemColumn), -220 - 140 * itemRow, 0), 0.5f).OnComplete(() =>
+                child.DOLocalMove(new Vector3(50 + 140 * (4 - itemColumn), -220 - 140 * itemRow, 0), 0.5f).OnComplete(() =>
                 {
-                    Destroy(chill.gameObject);
+                    Destroy(child.gameObject);
                 });
 
             }).SetDelay(i * 0.1f);
@@ -388,14 +387,14 @@ public class Item : MonoBehaviour
     /// </summary>
     public void AddExp(int allNum)
     {
-        int num1 = num;
+        int cappedNum = num;
 
-        if (num1 >= 10)
+        if (cappedNum >= 10)
         {
-            num1 = 10;
+            cappedNum = 10;
         }
 
-        ControlsBase<UserBaseControls>.Instance.addEep(num1 * 10 * (allNum - 2));
+        ControlsBase<UserBaseControls>.Instance.addEep(cappedNum * 10 * (allNum - 2));
     }
 
     /// <summary>

@@ -21,9 +21,7 @@ public class LocalDataManager:Singleton<LocalDataManager> {
     public string getStringValue(string key, string defaultVal)
     {
         // The default is passed to PlayerPrefs, which returns it when the key is absent.
-        string reVal = defaultVal;
-        reVal = PlayerPrefs.GetString(key, defaultVal);
-        return reVal;
+        return PlayerPrefs.GetString(key, defaultVal);
     }
 
     /// <summary>
@@ -47,11 +45,7 @@ public class LocalDataManager:Singleton<LocalDataManager> {
     {
 
         // Returns defaultVal only when the key is missing, not when it holds zero.
-        int reVal = defaultVal;
-
-        reVal = PlayerPrefs.GetInt(key, defaultVal);
-
-        return reVal;
+        return PlayerPrefs.GetInt(key, defaultVal);
 
     }
 
@@ -74,12 +68,7 @@ public class LocalDataManager:Singleton<LocalDataManager> {
     /// <returns></returns>
     public float getFloatValue(string key, float defaultVal)
     {
-
-        float reVal = defaultVal;
-
-        reVal = PlayerPrefs.GetFloat(key, defaultVal);
-
-        return reVal;
+        return PlayerPrefs.GetFloat(key, defaultVal);
 
     }
 

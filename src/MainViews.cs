@@ -460,7 +460,7 @@ public class MainViews : MonoBehaviour
         {
             ControlsBase<AndroidControl>.Instance.CallAndroidUseToolsFunc("SetUserLv", ControlsBase<UserBaseControls>.Instance.getLevel().ToString());
             UpExpObject.GetComponent<UpExpViews>().Refresh();
-            Hellmade.Sound.EazySoundManager.PlaySound(Resources.Load<AudioClip>("Audio/update"), (float)ControlsBase<UserBaseControls>.Instance.getMusic());
+            Hellmade.Sound.EazySoundManager.PlaySound(Resources.Load<AudioClip>("Audio/update"), ControlsBase<UserBaseControls>.Instance.getMusic());
             StopPropTip(true);
         }
     }
@@ -473,9 +473,9 @@ public class MainViews : MonoBehaviour
             diamondText.text = ControlsBase<UserBaseControls>.Instance.getDiamond().ToString();
             currentLevel.text = ControlsBase<UserBaseControls>.Instance.getLevel().ToString();
             upLevel.text = (ControlsBase<UserBaseControls>.Instance.getLevel() + 1).ToString();
-            // The level bar fills against a fixed 8000 experience. For example, 2000 experience
+            // The level bar fills against a level's experience. For example, 2000 experience
             // shows a quarter-full bar.
-            expImage.DOFillAmount((float)ControlsBase<UserBaseControls>.Instance.getExp() / (float)8000, 0.2f);
+            expImage.DOFillAmount((float)ControlsBase<UserBaseControls>.Instance.getExp() / UserBaseControls.LevelExp, 0.2f);
             scoreText.text = "Score:" + ControlsBase<UserBaseControls>.Instance.getScore();
             highestText.text = "The Record:" + ControlsBase<UserBaseControls>.Instance.getHightScore();
         }
@@ -607,8 +607,7 @@ public class MainViews : MonoBehaviour
     /// </summary>
     private void IscashAds()
     {
-        AndroidControl.Callback cx = new AndroidControl.Callback(readyAd);
-        ControlsBase<AndroidControl>.Instance.CallAndroidFunc("isCatchAd", string.Empty, cx);
+        ControlsBase<AndroidControl>.Instance.CallAndroidFunc("isCatchAd", string.Empty, readyAd);
     }
 
     private void readyAd()
@@ -730,7 +729,7 @@ public class MainViews : MonoBehaviour
 
     public void DiamondAd()
     {
-        AndroidControl.Callback IscashAds = () =>
+        AndroidControl.Callback reward = () =>
         {
             ControlsBase<AndroidControl>.Instance.CallAndroidUseToolsFunc("UseTools", "激励-免费钻石奖励");
             // Two gems are granted only from the ad's success callback.
@@ -738,7 +737,7 @@ public class MainViews : MonoBehaviour
             RefreshView();
         };
         ControlsBase<AdControl>.Instance.ShowRwAd("1",
-            IscashAds,
+            reward,
             () =>
             {
             },
