@@ -237,7 +237,7 @@ public class ChallengeViews : MonoBehaviour
 		gameObject.SetActive (false);
 		MainGameViews.SetActive (true);
 		MainViews.Instance.PlayChallenge ();
-		Util.Singleton<SaveDataControls>.Instance.SavaChallengeInfo ();
+		Util.Singleton<SaveDataControls>.Instance.SaveChallengeInfo ();
 	}
 
 	public void BackBtn(){
@@ -250,7 +250,7 @@ public class ChallengeViews : MonoBehaviour
 		ControlsBase<AdControl>.Instance.ShowRwAd ("1", delegate {
 			ControlsBase<UserBaseControls>.Instance.setDayTaskInfo(new List<int>{UnityEngine.Random.Range(0,3),UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5)});
 			ControlsBase<UserBaseControls>.Instance.setDayTaskCompleteInfo(new List<int>{0,0,0});
-			Util.Singleton<SaveDataControls>.Instance.SavaDayChallengeInfo ();
+			Util.Singleton<SaveDataControls>.Instance.SaveDayChallengeInfo ();
 			InitTask();
 		},
 			delegate {

@@ -116,9 +116,9 @@ public class GameController : MonoBehaviour
 		// A merge cut short when the board was hidden never releases input; the new layout does.
 		isOperation = false;
 		if (UserBaseControls.Instance.getPlayModel() == 1)
-			Util.Singleton<SaveDataControls>.Instance.SavaGameInfo();
+			Util.Singleton<SaveDataControls>.Instance.SaveGameInfo();
 		else
-			Util.Singleton<SaveDataControls>.Instance.SavaChallengeGameInfo();
+			Util.Singleton<SaveDataControls>.Instance.SaveChallengeGameInfo();
 	}
 
 	// 继续
@@ -255,11 +255,11 @@ public class GameController : MonoBehaviour
 		{
 			if (UserBaseControls.Instance.getPlayModel() == 1)
 			{
-				Util.Singleton<SaveDataControls>.Instance.SavaGameInfo();
+				Util.Singleton<SaveDataControls>.Instance.SaveGameInfo();
 			}
 			else
 			{
-				Util.Singleton<SaveDataControls>.Instance.SavaChallengeGameInfo();
+				Util.Singleton<SaveDataControls>.Instance.SaveChallengeGameInfo();
 			}
 			MainViews.Instance.CheckTip();
 			isOperation = false;
@@ -313,9 +313,9 @@ public class GameController : MonoBehaviour
 						}
 						else
 						{
-							MainViews.Instance.ShowChallengeWFail(true);
+							MainViews.Instance.ShowChallengeFail(true);
 							UserBaseControls.Instance.setIsPlayingChallenge(false);
-							Util.Singleton<SaveDataControls>.Instance.SavaChallengeInfo();
+							Util.Singleton<SaveDataControls>.Instance.SaveChallengeInfo();
 						}
 					}
 				}

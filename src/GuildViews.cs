@@ -46,6 +46,6 @@ public class GuildViews : MonoBehaviour {
 		mainGameObject.SetActive (true);
 		gameObject.SetActive (false);
 		MainViews.Instance.InitReadyList ();
-		Util.Singleton<SaveDataControls>.Instance.SavaGameInfo ();
+		Util.Singleton<SaveDataControls>.Instance.SaveGameInfo ();
 	}
 }

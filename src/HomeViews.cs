@@ -151,13 +151,13 @@ public class HomeViews : MonoBehaviour {
 			ControlsBase<UserBaseControls>.Instance.setDayTaskInfo(new List<int>{UnityEngine.Random.Range(0,3),UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5)});
 			ControlsBase<UserBaseControls>.Instance.setDayTaskCompleteInfo(new List<int>{0,0,0});
 			ControlsBase<UserBaseControls>.Instance.setDayTime (TimeUtil.GetTodayString());
-			Util.Singleton<SaveDataControls>.Instance.SavaDayChallengeInfo ();
+			Util.Singleton<SaveDataControls>.Instance.SaveDayChallengeInfo ();
 		}
 		if (!ControlsBase<UserBaseControls>.Instance.getWeekTime ().Equals (TimeUtil.GetWeekString ())) {
 			ControlsBase<UserBaseControls>.Instance.setWeekTime (TimeUtil.GetWeekString ());
 			ControlsBase<UserBaseControls>.Instance.setWeekNum (0);
 			ControlsBase<UserBaseControls>.Instance.setWeekTaskCompleteInfo(new List<int>{0,0,0});
-			Util.Singleton<SaveDataControls>.Instance.SavaWeekChallengeInfo ();
+			Util.Singleton<SaveDataControls>.Instance.SaveWeekChallengeInfo ();
 		}
 	}
 }

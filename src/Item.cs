@@ -153,11 +153,11 @@ public class Item : MonoBehaviour
                             ControlsBase<UserBaseControls>.Instance.setIsPlayingChallenge(false);
                             MainViews.Instance.ShowChallengeWin(true);
                             ControlsBase<UserBaseControls>.Instance.changeDayTaskCompleteInfo(ControlsBase<UserBaseControls>.Instance.getChallengeRewardNum() - 1, 1);
-                            Util.Singleton<SaveDataControls>.Instance.SavaDayChallengeInfo();
+                            Util.Singleton<SaveDataControls>.Instance.SaveDayChallengeInfo();
                             ControlsBase<UserBaseControls>.Instance.setWeekNum(ControlsBase<UserBaseControls>.Instance.getWeekNum() + 1);
                             ControlsBase<UserBaseControls>.Instance.CheckWeekTaskCompleteInfo();
-                            Util.Singleton<SaveDataControls>.Instance.SavaWeekChallengeInfo();
-                            Util.Singleton<SaveDataControls>.Instance.SavaChallengeInfo();
+                            Util.Singleton<SaveDataControls>.Instance.SaveWeekChallengeInfo();
+                            Util.Singleton<SaveDataControls>.Instance.SaveChallengeInfo();
                             GameController.instance.isOperation = false;
                             return;
                         }
@@ -167,10 +167,10 @@ public class Item : MonoBehaviour
                         if (ControlsBase<UserBaseControls>.Instance.getChallengeMoves() <= 0)
                         {
                             ControlsBase<UserBaseControls>.Instance.setIsPlayingChallenge(false);
-                            MainViews.Instance.ShowChallengeWFail(true);
+                            MainViews.Instance.ShowChallengeFail(true);
                         }
                         controller.StartBoomOneItem(this);
-                        Util.Singleton<SaveDataControls>.Instance.SavaChallengeInfo();
+                        Util.Singleton<SaveDataControls>.Instance.SaveChallengeInfo();
                         MainViews.Instance.RefreshView();
                         return;
                     }
@@ -182,10 +182,10 @@ public class Item : MonoBehaviour
                     if (ControlsBase<UserBaseControls>.Instance.getChallengeMoves() <= 0)
                     {
                         ControlsBase<UserBaseControls>.Instance.setIsPlayingChallenge(false);
-                        MainViews.Instance.ShowChallengeWFail(true);
-                        Util.Singleton<SaveDataControls>.Instance.SavaChallengeInfo();
+                        MainViews.Instance.ShowChallengeFail(true);
+                        Util.Singleton<SaveDataControls>.Instance.SaveChallengeInfo();
                     }
-                    Util.Singleton<SaveDataControls>.Instance.SavaChallengeInfo();
+                    Util.Singleton<SaveDataControls>.Instance.SaveChallengeInfo();
                 }
                 // If mergeNum takes the number to zero or below, the tile is removed instead of
                 // merged, and nothing is saved or recorded.
@@ -203,11 +203,11 @@ public class Item : MonoBehaviour
                 // challenge slot.
                 if (ControlsBase<UserBaseControls>.Instance.getPlayModel() == 1)
                 {
-                    Util.Singleton<SaveDataControls>.Instance.SavaGameInfo();
+                    Util.Singleton<SaveDataControls>.Instance.SaveGameInfo();
                 }
                 else
                 {
-                    Util.Singleton<SaveDataControls>.Instance.SavaChallengeGameInfo();
+                    Util.Singleton<SaveDataControls>.Instance.SaveChallengeGameInfo();
                 }
                 MainViews.Instance.RefreshReadyList();
                 controller.mergeItem = this;
@@ -217,7 +217,7 @@ public class Item : MonoBehaviour
                 {
                     SetNumSprite(num);
                     ClickAnimation();
-                    NunAnimation();
+                    NumAnimation();
                 });
             }
 
@@ -232,16 +232,16 @@ public class Item : MonoBehaviour
                     ControlsBase<UserBaseControls>.Instance.setIsPlayingChallenge(false);
                     MainViews.Instance.ShowChallengeWin(true);
                     ControlsBase<UserBaseControls>.Instance.changeDayTaskCompleteInfo(ControlsBase<UserBaseControls>.Instance.getChallengeRewardNum() - 1, 1);
-                    Util.Singleton<SaveDataControls>.Instance.SavaDayChallengeInfo();
+                    Util.Singleton<SaveDataControls>.Instance.SaveDayChallengeInfo();
                     ControlsBase<UserBaseControls>.Instance.setWeekNum(ControlsBase<UserBaseControls>.Instance.getWeekNum() + 1);
                     ControlsBase<UserBaseControls>.Instance.CheckWeekTaskCompleteInfo();
-                    Util.Singleton<SaveDataControls>.Instance.SavaWeekChallengeInfo();
-                    Util.Singleton<SaveDataControls>.Instance.SavaChallengeInfo();
+                    Util.Singleton<SaveDataControls>.Instance.SaveWeekChallengeInfo();
+                    Util.Singleton<SaveDataControls>.Instance.SaveChallengeInfo();
                     GameController.instance.isOperation = false;
                     return;
                 }
                 controller.StartBoomOneItem(this);
-                Util.Singleton<SaveDataControls>.Instance.SavaChallengeInfo();
+                Util.Singleton<SaveDataControls>.Instance.SaveChallengeInfo();
                 MainViews.Instance.RefreshView();
                 return;
             }
@@ -274,7 +274,7 @@ public class Item : MonoBehaviour
         ControlsBase<UserBaseControls>.Instance.checkHightNum(num);
         ControlsBase<UserBaseControls>.Instance.CheckCurrentHighNum(num);
         SetNumSprite(num);
-        NunAnimation();
+        NumAnimation();
         ControlsBase<UserBaseControls>.Instance.addCombo();
 
         ControlsBase<AndroidControl>.Instance.PlayShock(50);
@@ -318,7 +318,7 @@ public class Item : MonoBehaviour
 
 
     //加分效果
-    public void NunAnimation()
+    public void NumAnimation()
     {
         GameObject nums = Instantiate(Resources.Load<GameObject>("Prefabs/numAnimation"));
         nums.transform.SetParent(MainViews.Instance.effectTransform);
@@ -394,7 +394,7 @@ public class Item : MonoBehaviour
             cappedNum = 10;
         }
 
-        ControlsBase<UserBaseControls>.Instance.addEep(cappedNum * 10 * (allNum - 2));
+        ControlsBase<UserBaseControls>.Instance.addExp(cappedNum * 10 * (allNum - 2));
     }
 
     /// <summary>

@@ -76,7 +76,7 @@ public class LocalDataManager:Singleton<LocalDataManager> {
     /// 设置本地float
     /// </summary>
     /// <param name="key"></param>
-    public void setFloatgValue(string key, float val)
+    public void setFloatValue(string key, float val)
     {
         // Stored as a float under its own key; reading it as int or string gives that getter's
         // default.

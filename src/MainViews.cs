@@ -263,7 +263,7 @@ public class MainViews : MonoBehaviour
         }
     }
 
-    public void InitOldReadyChallegeList()
+    public void InitOldReadyChallengeList()
     {
         foreach (AddItem oldItem in readyList)
         {
@@ -632,7 +632,7 @@ public class MainViews : MonoBehaviour
         {
             Instance.RefreshView();
             GameController.instance.ContinueNumGameChallenge();
-            Instance.InitOldReadyChallegeList();
+            Instance.InitOldReadyChallengeList();
         }
         else
         {
@@ -657,7 +657,7 @@ public class MainViews : MonoBehaviour
             StopPropTip(true);
         }
     }
-    public void ShowChallengeWFail(bool isShow)
+    public void ShowChallengeFail(bool isShow)
     {
         // The fail panel is suppressed once the challenge is complete, so a win is not followed by
         // a failure screen.

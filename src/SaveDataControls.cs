@@ -56,7 +56,7 @@ public class SaveDataControls : Singleton<SaveDataControls>
     }
 
     // The classic board, with the score and records that go with it.
-    public void SavaGameInfo()
+    public void SaveGameInfo()
     {
         model.gameInfo = BoardNums();
         SaveBoard("gameInfo", model.gameInfo);
@@ -67,7 +67,7 @@ public class SaveDataControls : Singleton<SaveDataControls>
         local.setIntValue("hightnum", model.hightnum);
     }
 
-    public void SavaChallengeGameInfo()
+    public void SaveChallengeGameInfo()
     {
         model.gameChallengeInfo = BoardNums();
         SaveBoard("gameChallengeInfo", model.gameChallengeInfo);
@@ -115,21 +115,21 @@ public class SaveDataControls : Singleton<SaveDataControls>
         local.setIntValue("reviveTimes", model.reviveTimes);
     }
 
-    public void SavaDayChallengeInfo()
+    public void SaveDayChallengeInfo()
     {
         local.setStringValue("dayTaskInfo", JsonMapper.ToJson(model.dayTaskInfo));
         local.setStringValue("dayTaskCompleteInfo", JsonMapper.ToJson(model.dayTaskCompleteInfo));
         local.setStringValue("dayTime", model.dayTime);
     }
 
-    public void SavaWeekChallengeInfo()
+    public void SaveWeekChallengeInfo()
     {
         local.setIntValue("weeknum", model.weeknum);
         local.setStringValue("weektaskCompleteInfo", JsonMapper.ToJson(model.weektaskCompleteInfo));
         local.setStringValue("weekTime", model.weekTime);
     }
 
-    public void SavaChallengeInfo()
+    public void SaveChallengeInfo()
     {
         local.setBoolValue("isPlayingChallenge", model.isPlayingChallenge);
         local.setIntValue("challengeMoves", model.challengeMoves);

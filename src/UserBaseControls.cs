@@ -45,7 +45,7 @@ public class UserBaseControls : ControlsBase<UserBaseControls>
     }
 
     // Each full bar is a level up; the rest is carried into the next level.
-    public void addEep(int num)
+    public void addExp(int num)
     {
         model.experience += num;
         while (model.experience >= LevelExp)
@@ -115,7 +115,7 @@ public class UserBaseControls : ControlsBase<UserBaseControls>
     public void changeWeekTaskCompleteInfo(int index, int value)
     {
         model.weektaskCompleteInfo[index] = value;
-        Util.Singleton<SaveDataControls>.Instance.SavaWeekChallengeInfo();
+        Util.Singleton<SaveDataControls>.Instance.SaveWeekChallengeInfo();
     }
 
     // The weekly chests open at 7, 14 and 21 challenges won.

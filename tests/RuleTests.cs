@@ -45,11 +45,11 @@ public class RuleTests : GameTest
         User.setchallengeTargetnum(10);
         User.setchallengeAllnum(3);
         User.setPlayModel(2);
-        save.SavaChallengeInfo();
+        save.SaveChallengeInfo();
         User.setDayTaskInfo(new List<int> { 2, 4, 1 });
         User.changeDayTaskCompleteInfo(1, 1);
         User.setDayTime("2026-12-14");
-        save.SavaDayChallengeInfo();
+        save.SaveDayChallengeInfo();
 
         FreshLoad();
         Assert.Equal((0, 1, 0, 9), (Model.volume, Model.music, Model.shake, Model.diamond));
