@@ -97,7 +97,7 @@ public class MainViews : MonoBehaviour
         Destroy(temp.GetComponent<Rigidbody2D>());
         // The collider and rigidbody are removed first, so the tile stops reacting to physics
         // while it tweens to the clicked cell.
-        temp.transform.DOMove(clickItem.transform.position, 0.3f, false);
+        temp.transform.DOMove(clickItem.transform.position, 0.3f);
 
         // This callback runs after the 0.3 second move. It always removes index 0, even when a
         // different item was passed in, so callers are expected to pass the head of the queue or
@@ -171,7 +171,7 @@ public class MainViews : MonoBehaviour
                 readyList[i].setBig(true);
                 GameController.instance.mergeNum = readyList[i].num;
             }
-            readyList[i].transform.DOLocalMove(Vector3.zero, 0.2f, false);
+            readyList[i].transform.DOLocalMove(Vector3.zero, 0.2f);
         }
         if (ControlsBase<UserBaseControls>.Instance.getPlayModel() == 1)
         {
@@ -506,7 +506,7 @@ public class MainViews : MonoBehaviour
         hammerAnimation.transform.localScale = new Vector3(1, 1, 1);
         // The hammer is placed 380 units above the target cell, then both effects are destroyed
         // after 0.3 and 0.8 seconds.
-        hammerAnimation.transform.DOLocalMove(GameController.instance.allPos[x, y]+new Vector3(0,380,0),0f,false);        
+        hammerAnimation.transform.DOLocalMove(GameController.instance.allPos[x, y]+new Vector3(0,380,0),0f);        
         hammerAnimation.GetComponent<UGUISpriteAnimation>().IsPlaying = true;
         GameObject hummerbgAnimation = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/hummerbgAnimation"));
         hummerbgAnimation.transform.SetParent(effectTransform);

@@ -120,27 +120,15 @@ public class UserBaseModel : ModelsBase
 
 		// Three zeroed entries, one per daily task; code indexing these lists assumes three
 		// elements.
-		List<int> mDayTaskInfo = new List<int>();
-		mDayTaskInfo.Add(0);
-		mDayTaskInfo.Add(0);
-		mDayTaskInfo.Add(0);
-		dayTaskInfo = mDayTaskInfo;
+		dayTaskInfo = new List<int> { 0, 0, 0 };
 
-		List<int> mDayTaskCompleteInfo = new List<int>();
-		mDayTaskCompleteInfo.Add(0);
-		mDayTaskCompleteInfo.Add(0);
-		mDayTaskCompleteInfo.Add(0);
-		dayTaskCompleteInfo = mDayTaskCompleteInfo;
+		dayTaskCompleteInfo = new List<int> { 0, 0, 0 };
 		// An empty time string means no daily period has been recorded yet.
 		dayTime = string.Empty;
 
 
 		// Weekly completion also starts with three zeroed task slots.
-		List<int> mWeekTaskCompleteInfo = new List<int>();
-		mWeekTaskCompleteInfo.Add(0);
-		mWeekTaskCompleteInfo.Add(0);
-		mWeekTaskCompleteInfo.Add(0);
-		weektaskCompleteInfo = mWeekTaskCompleteInfo;
+		weektaskCompleteInfo = new List<int> { 0, 0, 0 };
 		weekTime = string.Empty;
 
 

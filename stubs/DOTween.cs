@@ -159,13 +159,13 @@ namespace DG.Tweening
         public static Tweener DOScaleY(this Transform tr, float endValue, float duration) =>
             Move(tr, duration, () => tr.localScale, v => tr.localScale = v, a => new Vector3(a.x, endValue, a.z));
 
-        public static Tweener DOLocalMove(this Transform tr, Vector3 endValue, float duration, bool snapping = false) =>
+        public static Tweener DOLocalMove(this Transform tr, Vector3 endValue, float duration) =>
             Move(tr, duration, () => tr.localPosition, v => tr.localPosition = v, a => endValue);
 
         public static Tweener DOLocalMoveY(this Transform tr, float endValue, float duration) =>
             Move(tr, duration, () => tr.localPosition, v => tr.localPosition = v, a => new Vector3(a.x, endValue, a.z));
 
-        public static Tweener DOMove(this Transform tr, Vector3 endValue, float duration, bool snapping = false) =>
+        public static Tweener DOMove(this Transform tr, Vector3 endValue, float duration) =>
             Move(tr, duration, () => tr.position, v => tr.position = v, a => endValue);
 
         public static Tweener DOFillAmount(this Image image, float endValue, float duration)
